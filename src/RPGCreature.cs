@@ -27,7 +27,7 @@ public class RPGCreature : MonoBehaviour
      * Damages the creature, killing it if its health becomes 0.  
      * Returns true if the creature has died, false if it is still alive.
      */
-	public bool Damage(int damage)
+	public virtual bool Damage(int damage)
 	{
 		// Damage only applies while health is above zero. A creature already at zero or below
 		// stays unchanged and reports dead again.
@@ -46,7 +46,7 @@ public class RPGCreature : MonoBehaviour
 			return true;
 	}
 
-	public void Die()
+	public virtual void Die()
 	{
 		mDead = true;
 	}
@@ -55,7 +55,7 @@ public class RPGCreature : MonoBehaviour
      * Heal the creature with the given amount of healing.  
      * Returns true if the creature was healed, or false if healing could not apply (e.g. full health)
      */
-	public bool Heal(int h)
+	public virtual bool Heal(int h)
 	{
 		// Healing is refused at 100 or more, otherwise capped at 100. For example, 95 healed by 20
 		// becomes 100 and returns true.
