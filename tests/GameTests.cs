@@ -169,6 +169,8 @@ public class GameTests
         var enemy = Enemy("no");
         Hold("Vertical", 1, 40);
         Assert.True(player.mInBattle);
+        var toCentre = enemy.GetCentre() - player.transform.position;
+        Assert.True(Vector3.Cross(player.transform.forward, toCentre.normalized).magnitude < 0.001f);
         player.mInventory[(int)ItemType.health] = 1;
         player.mInventory[(int)ItemType.damageBoost] = 1;
         Assert.Contains("[Flee]", GUI.drawn);
@@ -214,6 +216,7 @@ public class GameTests
             player.mHealth = 2;
             Press("Attack", "Confusion");
             Assert.True(player.mDead);
+            Assert.False(player.mInBattle);
             Assert.Contains("You died!", GUI.drawn);
             Press("Click to respawn at the last health fountain.");
             Frames(1);
