@@ -62,7 +62,7 @@ public class Battle {
 		case BattleState.BS_WATCH:
 			GUI.Box(Slot(0), mReport);
 			if(GUI.Button(Slot(1), "Continue")) {
-				if(AllDead()) EndFight(false);
+				if(Alive() == 0) EndFight(false);
 				else mState = BattleState.BS_MAIN;
 			}
 			break;
@@ -96,9 +96,7 @@ public class Battle {
 	/// attacks picked at random. A dead player ends the battle at once.
 	/// </summary>
 	private void EnemyTurn() {
-		var alive = 0;
-		foreach(TextLetter l in mLetters)
-			if(!l.mDead) alive += 1;
+		var alive = Alive();
 		mReport += " " + alive + " letters left.";
 		mState = BattleState.BS_WATCH;
 		if(alive == 0) return;
@@ -116,10 +114,12 @@ public class Battle {
 		if(dead) EndFight(false);
 	}
 
-	private bool AllDead() {
+	// How many letters are still alive; none left is TextEnemy.AllDead's rule for a win.
+	private int Alive() {
+		var alive = 0;
 		foreach(TextLetter l in mLetters)
-			if(!l.mDead) return false;
-		return true;
+			if(!l.mDead) alive += 1;
+		return alive;
 	}
 
 	private void EndFight(bool flee) {

@@ -73,7 +73,6 @@ namespace UnityEngine
 
         public Renderer renderer => (Renderer)GetComponent(typeof(Renderer));
         public Rigidbody rigidbody => (Rigidbody)GetComponent(typeof(Rigidbody));
-        internal IEnumerable<Component> Components => mComponents;
     }
 
     public class Component : Object
@@ -152,7 +151,7 @@ namespace UnityEngine
             hit = new RaycastHit { distance = float.PositiveInfinity };
             direction = direction.normalized;
             foreach (var go in GameObject.gScene.Where(g => g.active && (layerMask >> g.layer & 1) != 0))
-                foreach (var box in go.Components.OfType<BoxCollider>())
+                foreach (var box in go.mComponents.OfType<BoxCollider>())
                 {
                     var inverse = Quaternion.Inverse(go.transform.rotation);
                     var o = Axes(inverse * (origin - go.transform.position) - box.center);
@@ -237,7 +236,7 @@ namespace UnityEngine
         public static void Frame()
         {
             var behaviours = GameObject.gScene.Where(go => go.active)
-                .SelectMany(go => go.Components).OfType<MonoBehaviour>().ToList();
+                .SelectMany(go => go.mComponents).OfType<MonoBehaviour>().ToList();
             foreach (var b in behaviours.Where(b => !b.mStarted).ToList())
             {
                 b.mStarted = true;
