@@ -265,8 +265,10 @@ public class Player : RPGCreature
 					mLastEnemy.Reset();
 				mDead = false;
 				// Respawn health starts at 60 and rises by 10 after each death: 60, 70, 80 and so
-				// on. Nothing here caps it.
+				// on, capped at the maximum of 100.
 				mHealth = mRespawnHealth;
+				if(mHealth > 100)
+					mHealth = 100;
 				mRespawnHealth += 10; //slighty more harder now
 				mBattle = null;
 				mInBattle = false;
@@ -408,8 +410,10 @@ public class Player : RPGCreature
 			{
 				(GetComponent(typeof(FPSWalker)) as FPSWalker).Reverse();
 				
-				// After fleeing, no enemy can start a fight for 20 physics steps.
-				mGraceTimer = 20;
+				// After fleeing, no enemy can start a fight for 150 physics steps, three seconds
+				// at 50 steps a second, and the attack the enemy would have taught is not gained.
+				mGraceTimer = 150;
+				mAttackToAdd = "";
 			}
 			
 			if(mAttackToAdd == "")

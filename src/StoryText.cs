@@ -186,9 +186,9 @@ public class StoryText : MonoBehaviour {
 	/// made while a line is still typing are ignored.
 	/// </summary>
 	public string NextLine() {
-		// Reaching the last entry ends the exchange: the object goes, mTrigger is removed and the
-		// reverse trigger shown.
-		if(mLine >= mLineNumbers.Length - 1) {
+		// Reaching the last entry ends the exchange once it is fully typed: the object goes,
+		// mTrigger is removed and the reverse trigger shown.
+		if(mLine >= mLineNumbers.Length - 1 && mStringPoint >= gStrings[mLineNumbers[mLocalLine]].Length) {
 			Destroy(gameObject);
 			if(mTrigger != null) Destroy(mTrigger);
 			if(mReverseTrigger) mReverseTrigger.active = true;

@@ -98,6 +98,20 @@ public class GameTests
         Assert.Contains(StoryText.gStrings[3], GUI.drawn);
         Assert.False(story);
         Assert.True(story.mReverseTrigger.active);
+
+        // A last line of its own is typed out in full: a click while it types is ignored.
+        var single = Add<StoryText>(storyObject = Place(0, 0, 3));
+        Add<TextMesh>(storyObject);
+        Add<BoxCollider>(storyObject);
+        single.mLineNumbers = new[] { 4 };
+        Frames(12);
+        Click();
+        Frames(1);
+        Assert.True(single);
+        Frames(30);
+        Click();
+        Frames(1);
+        Assert.False(single);
     }
 
     [Fact]
@@ -190,15 +204,16 @@ public class GameTests
     [Fact]
     public void FleeingTakesTheLastStepBackAndGivesAGrace()
     {
-        Enemy("no");
+        Enemy("no", "Shiver");
         Hold("Vertical", 1, 40);
         var reached = player.transform.position.z;
 
         Press("Flee");
         Assert.False(player.mInBattle);
         Assert.Equal(reached - 0.12f, player.transform.position.z, 3);
+        Assert.DoesNotContain("Shiver", player.mAttacks.attack);
         Hold("Vertical", 1, 1);
-        Frames(10);
+        Frames(140);
         Assert.False(player.mInBattle);
         Frames(15);
         Assert.True(player.mInBattle);
