@@ -186,9 +186,10 @@ public class StoryText : MonoBehaviour {
 	/// made while a line is still typing are ignored.
 	/// </summary>
 	public string NextLine() {
+		bool lineTyped = mStringPoint >= gStrings[mLineNumbers[mLocalLine]].Length;
 		// Reaching the last entry ends the exchange once it is fully typed: the object goes,
 		// mTrigger is removed and the reverse trigger shown.
-		if(mLine >= mLineNumbers.Length - 1 && mStringPoint >= gStrings[mLineNumbers[mLocalLine]].Length) {
+		if(mLine >= mLineNumbers.Length - 1 && lineTyped) {
 			Destroy(gameObject);
 			if(mTrigger != null) Destroy(mTrigger);
 			if(mReverseTrigger) mReverseTrigger.active = true;
@@ -196,7 +197,7 @@ public class StoryText : MonoBehaviour {
 		}
 
 		// Only moves on once the current line is fully typed.
-		if(mStringPoint >= gStrings[mLineNumbers[mLocalLine]].Length) {
+		if(lineTyped) {
 			mLine += 1;
 			// An even position is a new line for this object, so typing restarts from nothing.
 			if(mLine % 2 == 0) {
