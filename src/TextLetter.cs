@@ -103,7 +103,7 @@ public class TextLetter : RPGCreature {
 	}
 
 	public static bool IsCapital(char letter) {
-		if(letter >= "A"[0]  && letter <= "Z"[0]) return true;
+		if(letter >= 'A' && letter <= 'Z') return true;
 		return false;
 	}
 }
