@@ -29,8 +29,8 @@ public class Player : RPGCreature
         mCurrentText = null;
         mCurrentItem = null;
         mCurrentStatue = null;
-        // Item types are cast straight to indices here, so every ItemType value must be below 5.
-        mInventory = new int[5];
+        // Item types are cast straight to indices, one slot for each ItemType value.
+        mInventory = new int[(int)ItemType.count];
         mAttackToAdd = "";
         mScreenMessage = "";
         mMessageBrightness = 0;
@@ -118,12 +118,11 @@ public class Player : RPGCreature
                 //inventory management
                 if (mCurrentItem.mTrigger != null)
                     mCurrentItem.mTrigger.active = true;
-				// The secret count in the message is read from slot 0.
 				mInventory[(int)type] += 1;
                 Destroy(mCurrentItem.gameObject);
                 mScreenMessage = "You picked up a " + Item.GetTypeString((int)type) + ".";
                 if (type == ItemType.secret)
-                    mScreenMessage += " " + mInventory[0] + "/" + mTotalSecrets;
+                    mScreenMessage += " " + mInventory[(int)ItemType.secret] + "/" + mTotalSecrets;
                 mMessageBrightness = 500;
 
             }

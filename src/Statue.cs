@@ -80,10 +80,10 @@ public class Statue : MonoBehaviour
         }
         if (mType == StatueType.heater)
         {
-            // One item from slot 2 is used up per activation. Without one, nothing changes.
-            if (player.mInventory[2] > 0)
+            // One heater component is used up per activation. Without one, nothing changes.
+            if (player.mInventory[(int)ItemType.heaterComponent] > 0)
             {
-                player.mInventory[2]--;
+                player.mInventory[(int)ItemType.heaterComponent]--;
                 if (mGameObject != null)
                     mGameObject.active = !mGameObject.active;
                 if (mGameObject2 != null)
@@ -92,10 +92,10 @@ public class Statue : MonoBehaviour
         }
         if (mType == StatueType.@lock)
         {
-            // One item from slot 3 opens the lock and wins the game.
-            if (player.mInventory[3] > 0)
+            // One key opens the lock and wins the game.
+            if (player.mInventory[(int)ItemType.key] > 0)
             {
-                player.mInventory[3]--;
+                player.mInventory[(int)ItemType.key]--;
                 if (mGameObject != null)
                     mGameObject.active = !mGameObject.active;
                 if (mGameObject2 != null)
