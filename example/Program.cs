@@ -18,7 +18,7 @@ static T Add<T>(GameObject go) where T : Component => (T)go.AddComponent(typeof(
 // The letter mesh table: a blank mesh for each of a-z and A-Z, so any other character has none.
 var table = Add<TextLetterMeshThingo>(new GameObject());
 table.mMeshes = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ"
-    .Select(c => new structThing { c = c.ToString(), mesh = new Mesh() }).ToArray();
+    .Select(c => new LetterMeshInfo { c = c.ToString(), mesh = new Mesh() }).ToArray();
 table.mMaterial = new Material();
 table.mPhysicMaterial = new PhysicMaterial();
 

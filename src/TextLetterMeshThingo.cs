@@ -6,7 +6,7 @@ using UnityEngine;
 /// Mesh data for one character; only the first character of c is used as the lookup key.
 /// </summary>
 [Serializable]
-public class structThing {
+public class LetterMeshInfo {
     public string c;
     public Mesh mesh;
     public float width = 1.0f;
@@ -17,7 +17,7 @@ public class structThing {
 [Serializable]
 public class TextLetterMeshThingo : MonoBehaviour {
 
-	public structThing[] mMeshes;
+	public LetterMeshInfo[] mMeshes;
 	public Material mMaterial;
 	public PhysicMaterial mPhysicMaterial;
 
@@ -45,10 +45,10 @@ public class TextLetterMeshThingo : MonoBehaviour {
 
 	}
 
-	public static structThing GetMeshInfo(char c) {
-		structThing result = null;
+	public static LetterMeshInfo GetMeshInfo(char c) {
+		LetterMeshInfo result = null;
 		// Keys are boxed chars, so lookup must also use a char, not a string.
-		if(gMeshes.Contains(c)) result = (structThing)gMeshes[c];
+		if(gMeshes.Contains(c)) result = (LetterMeshInfo)gMeshes[c];
 		return result;
 	}
 }

@@ -13,7 +13,7 @@ public class GameTests
         GameObject.gScene.Clear();
         Input.axes.Clear();
         var table = Add<TextLetterMeshThingo>(new GameObject());
-        table.mMeshes = "noAa".Select(c => new structThing { c = c.ToString(), mesh = new Mesh() }).ToArray();
+        table.mMeshes = "noAa".Select(c => new LetterMeshInfo { c = c.ToString(), mesh = new Mesh() }).ToArray();
         var playerObject = new GameObject();
         player = Add<Player>(playerObject);
         Add<KeyCamera>(playerObject);
